@@ -28,17 +28,18 @@ public class DownloadWithHttpWebRequest: IDownloader{
     IEnumerator LoadLocalTexture(string path, RawImage receivingImage)
     {
         Debug.Log("local path is " + path);
-        var www = UnityWebRequestTexture.GetTexture("file://"+path);
-        yield return www.SendWebRequest();
-        if(www.isNetworkError || www.isHttpError)
-        {
-            Debug.Log(www.error);
-        }
-        else
-        {
-            var texture = ((DownloadHandlerTexture)www.downloadHandler).texture;
-            receivingImage.texture = texture;
-            Debug.Log("RawImage is set with local image " + path);
+        using (var www = UnityWebRequestTexture.GetTexture("file://"+path)) {
+            yield return www.SendWebRequest();
+            if(www.isNetworkError || www.isHttpError)
+            {
+                Debug.Log(www.error);
+            }
+            else
+            {
+                var texture = ((DownloadHandlerTexture)www.downloadHandler).texture;
+                receivingImage.texture = texture;
+                Debug.Log("RawImage is set with local image " + path);
+            }
         }
     }
 

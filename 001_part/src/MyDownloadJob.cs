@@ -41,9 +41,15 @@ public class MyDownloadJob{
         } catch (WebException ex) {
             // Return the response that was returned instead of the exception
             httpRes = (HttpWebResponse)ex.Response;
+            // Without a response (timeout, DNS failure, refused connection) the error is thrown as it is.
+            if (httpRes == null) {
+                throw ex;
+            }
 
             // If we recieved an error other than the redirect error, throw an error
             if (httpRes.StatusCode != HttpStatusCode.Redirect && httpRes.StatusCode != HttpStatusCode.Moved) {
+                // Only the body is closed, which frees the connection; the caller can still read the status.
+                httpRes.GetResponseStream().Close();
                 throw ex;
             }
         }
