@@ -52,10 +52,10 @@ namespace Ixvonex.pdns.Android
 
 				// The application context is passed instead of the activity itself, so the wrapper
 				// holds a context that does not belong to a single screen.
-				AndroidJavaObject activity = joActivity.Call<AndroidJavaObject>("getApplicationContext");
+				AndroidJavaObject applicationContext = joActivity.Call<AndroidJavaObject>("getApplicationContext");
 				// The account id is delivered through init, not a plain setter, so this call also
 				// starts the wrapper with the context above.
-				ixvonexDnsWrapper.CallStatic("init", activity, accountId);
+				ixvonexDnsWrapper.CallStatic("init", applicationContext, accountId);
 			}
 		}
 
