@@ -283,9 +283,9 @@ namespace Ixvonex.pdns.IOS
             // "__Internal" binds to symbols statically linked into the iOS app binary, so every
             // native call in this class only resolves in an iOS player build and fails in the
             // editor or on other platforms.
-            var a = _getIpsByCacheWithDomain(host, expiredIPEnabled);
+            var ipsStr = _getIpsByCacheWithDomain(host, expiredIPEnabled);
             List<string> all = new List<string>();
-            string[] strs = a.Split(';');
+            string[] strs = ipsStr.Split(';');
 
             for (int i = 0; i < strs.Length; i++)
             {
@@ -318,12 +318,12 @@ namespace Ixvonex.pdns.IOS
         /// <returns> return ip</returns>
         public static List<string> getIpv4ByCacheWithDomain(string host, bool expiredIPEnabled)
         {
-            var a = _getIpv4ByCacheWithDomain(host, expiredIPEnabled);
+            var ipsStr = _getIpv4ByCacheWithDomain(host, expiredIPEnabled);
             List<string> all = new List<string>();
             // Same wire format as the combined lookup, holding IPv4 addresses only:
             // semicolon-separated, with empty parts discarded, so an empty string yields an empty
             // list.
-            string[] strs = a.Split(';');
+            string[] strs = ipsStr.Split(';');
             for (int i = 0; i < strs.Length; i++)
             {
                 if (strs[i] != null && !strs[i].Equals(""))
@@ -351,12 +351,12 @@ namespace Ixvonex.pdns.IOS
         /// <returns> return ip</returns>
         public static List<string> getIpv6ByCacheWithDomain(string host, bool expiredIPEnabled)
         {
-            var a = _getIpv6ByCacheWithDomain(host, expiredIPEnabled);
+            var ipsStr = _getIpv6ByCacheWithDomain(host, expiredIPEnabled);
             List<string> all = new List<string>();
             // Same wire format as the combined lookup, holding IPv6 addresses only. Splitting on
             // ';' does not clash with the ':' separators inside IPv6 text, so each address stays
             // whole.
-            string[] strs = a.Split(';');
+            string[] strs = ipsStr.Split(';');
             for (int i = 0; i < strs.Length; i++)
             {
                 if (strs[i] != null && !strs[i].Equals(""))
@@ -417,8 +417,7 @@ namespace Ixvonex.pdns.IOS
         {
             // The native side returns request statistics as JSON text, and it is handed back
             // unparsed; callers deserialize it themselves.
-            var a = _getRequestReportInfo();
-            return a;
+            return _getRequestReportInfo();
         }
 
         #endregion
